@@ -31,7 +31,7 @@ namespace HySpell
 
     public class ThisAddIn
     {
-        public static readonly Regex ArmenianWord = new Regex("[\u0531-\u0587]+");
+        public static readonly Regex ArmenianWord = new Regex("[\u0531-\u0556\u0561-\u0587]+");
         // ARMSCII-8 0xA2 to 0xB1
         private const string ArmsciiPunctuation = "\u0587\u0589)(»«\u2014.\u055D,-\u058A\u2026\u055C\u055B\u055E";
 
