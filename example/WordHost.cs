@@ -13,6 +13,7 @@ class WordHost : Form, IRibbonUI
 
     WordHost(string file)
     {
+        Text = file;
         var document = new TextBox { Multiline = true, HideSelection = false, Dock = DockStyle.Fill, Text = File.ReadAllText(file) };
         var buttons = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
         Controls.AddRange(new Control[] { document, buttons });
