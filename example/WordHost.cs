@@ -24,10 +24,11 @@ class WordHost : Form, IRibbonUI
         foreach (XElement element in XDocument.Parse(ribbon.GetCustomUI("Microsoft.Word.Document")).Descendants())
         {
             string action = (string)element.Attribute("onAction"), id = (string)element.Attribute("id");
+            if (action == null)
+                continue;
             var button = new Button { Text = (string)element.Attribute("label"), AutoSize = true };
             button.Click += (s, e) => ribbon.GetType().GetMethod(action).Invoke(ribbon, new object[] { new RibbonControl(id) });
-            if (action != null)
-                buttons.Controls.Add(button);
+            buttons.Controls.Add(button);
         }
         FormClosed += (s, e) => File.WriteAllText(file, document.Text);
     }

@@ -66,11 +66,11 @@ namespace HySpell
         public void InitializeWrapper()
         {
             string dict = ProgramSettings.OrthographyType == 0 ? @"\dictc" : @"\dictr";
-            string folder = Application.Path + @"\hyspell" + dict;
+            string folder = Application.Path + @"\hyspell" + dict, customDic = AppData + dict + @"\Custom.dic";
             HSWrapper = new Hunspell(folder + @"\hy.aff", folder + @"\hy.dic");
             Thesaurus = new MyThes(folder + @"\th_hy.dat");
-            if (File.Exists(AppData + dict + @"\Custom.dic"))
-                AddWords(File.ReadAllText(AppData + dict + @"\Custom.dic"));
+            if (File.Exists(customDic))
+                AddWords(File.ReadAllText(customDic));
         }
 
         private void AddWords(string text)
