@@ -32,7 +32,7 @@ namespace HySpell
 
             // FindWindow matches both window class and exact caption; if nothing matches, the
             // handle stays IntPtr.Zero.
-            _windowHandle = FindWindow("OpusApp" + '\0', Globals.ThisAddIn.Application.Caption);
+            _windowHandle = FindWindow("OpusApp" + '\0', appCaption);
 
         }
     }

@@ -5,7 +5,6 @@ namespace Microsoft.Office.Interop.Word
 {
     public class Application
     {
-        public string Caption { get; set; }
         public string Path => System.AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\');
         public Document ActiveDocument { get; set; }
     }
