@@ -97,6 +97,7 @@ namespace HySpell
         {
             frmOptions dlgOptions = new frmOptions();
             dlgOptions.ShowDialog();
+            dlgOptions.Dispose();
         }
 
 
@@ -104,6 +105,7 @@ namespace HySpell
         {
             frmConvertOrthoC dlgConvert = new frmConvertOrthoC();
             dlgConvert.ShowDialog();
+            dlgConvert.Dispose();
             // Lets pending window messages run after the modal dialog closes, before
             // TerminateOrthoConvert is read. The completion message appears only when that flag is
             // set.
@@ -119,6 +121,7 @@ namespace HySpell
         {
             frmConvertOrtho dlgConvert = new frmConvertOrtho();
             dlgConvert.ShowDialog();
+            dlgConvert.Dispose();
             System.Windows.Forms.Application.DoEvents();
             if (Globals.ThisAddIn.TerminateOrthoConvert)
             {
@@ -183,6 +186,7 @@ namespace HySpell
                 Globals.ThisAddIn.ConvertTextFileToUTF8(dlgConvertHyw.SourceFilePath, dlgConvertHyw.DestinationFilePath, dlgConvertHyw.InputFileIsUTF8);
                 System.Windows.Forms.Cursor.Current = Cursors.Default;
             }
+            dlgConvertHyw.Dispose();
         }
 
         public bool IsEnabled(Office.IRibbonControl button)

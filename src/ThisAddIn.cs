@@ -58,10 +58,7 @@ namespace HySpell
             taskPane = CustomTaskPanes.Add(TaskPaneControl = new HySpellTaskPane(), "HySpell");
         }
 
-        public Microsoft.Office.Core.IRibbonExtensibility CreateRibbonExtensibilityObject()
-        {
-            return new HySpellRibbon();
-        }
+        public Microsoft.Office.Core.IRibbonExtensibility CreateRibbonExtensibilityObject() => new HySpellRibbon();
 
         public void InitializeWrapper()
         {
