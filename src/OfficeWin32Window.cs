@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using NHunspell;
-using System.Security.Cryptography;
 
 
 namespace HySpell
@@ -32,7 +30,7 @@ namespace HySpell
 
             // FindWindow matches both window class and exact caption; if nothing matches, the
             // handle stays IntPtr.Zero.
-            _windowHandle = FindWindow("OpusApp" + '\0', appCaption);
+            _windowHandle = FindWindow("OpusApp", appCaption);
 
         }
     }
