@@ -145,11 +145,11 @@ namespace HySpell
             // ConvertTextFileToUTF8 is called.
             if (Globals.ThisAddIn.HSWrapper == null)
                 Globals.ThisAddIn.InitializeWrapper();
-            string strEncodedDic = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
-            destinFile = strEncodedDic + @"\hyspell\dictc\Custom.dic";
+            string strAppData = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
+            destinFile = strAppData + @"\hyspell\dictc\Custom.dic";
             // OrthographyType 0 selects the dictc folder; any other value selects dictr.
             if (Globals.ThisAddIn.ProgramSettings.OrthographyType != 0)      // reformed orthography
-                destinFile = strEncodedDic + @"\hyspell\dictr\Custom.dic";
+                destinFile = strAppData + @"\hyspell\dictr\Custom.dic";
             // An existing output file is overwritten only when the user answers Yes.
             if (File.Exists(destinFile))
             {
